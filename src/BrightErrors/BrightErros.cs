@@ -446,7 +446,7 @@ namespace BrightErrorsLed
                 error = true;
             }
 
-            if (int.TryParse(HeightText.Text.ToString(), out value) && value > 0 && resolution.Height % value == 0)
+            if (!error && int.TryParse(HeightText.Text.ToString(), out value) && value > 0 && resolution.Height % value == 0)
             {
                 MyHeight = Convert.ToInt32(value);
             }

@@ -26,7 +26,8 @@ namespace BrightErrorsLed
         public Bitmap _resize(Image image, int width, int height)
         {
             var bitmap = new Bitmap(width, height);
-            bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+            if (image.HorizontalResolution > 0 && image.VerticalResolution > 0) // libgdiplus gives 0 where the file has none
+                bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
             using (var g = Graphics.FromImage(bitmap))
             {
                 g.DrawImage(image, new Rectangle(0, 0, width, height));

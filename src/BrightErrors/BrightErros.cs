@@ -156,6 +156,7 @@ namespace BrightErrorsLed
                     MyNewBitmap = new Image<Bgr, byte>((MyNewBitmap - Diff).Bitmap);
 
                 DiffAbs = MyOriginalBitmap.AbsDiff(MyNewBitmap);
+                Diff = new Image<Bgr, byte>(resolution.Width, resolution.Height);
                 MessageBox.Show("Changes have been saved");
                 changedFlag = true;
             });          
@@ -282,6 +283,10 @@ namespace BrightErrorsLed
             catch
             {
                 MessageBox.Show("Some unexpected exception has been thrown during video play.", "Error", MessageBoxButtons.OK);              
+                Stop = false;
+                playVideoFlag = false;
+                BtnPlayVid.Enabled = true;
+                StopBtn.Visible = false;
             }       
             MainScreen.Image = null;
             MainScreen.Refresh();
@@ -500,7 +505,7 @@ namespace BrightErrorsLed
                     n++;
                     HorizontalLinesCount = 0;
                     int index = 0;
-                    for (int j = 0; j < HorizontalLines.Length; j++)
+                    for (int j = 0; j < n; j++)
                     {
                         if (HorizontalLines[j] == null) break;
                         index++;
@@ -556,7 +561,7 @@ namespace BrightErrorsLed
                     n++;
                     VercitalLinesCount = 0;
                     int index = 0;
-                    for (int j = 0; j < VerticalLines.Length; j++)
+                    for (int j = 0; j < n; j++)
                     {
                         if (VerticalLines[j] == null) break;
                         index++;

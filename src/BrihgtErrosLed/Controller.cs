@@ -132,7 +132,15 @@ namespace BrightErrorsLed
                 if (file != "")
                 {
 
-                    openedVideo = new Capture(file);
+                    try
+                    {
+                        openedVideo = new Capture(file);
+                    }
+                    catch
+                    {
+                        MessageBox.Show(@"Application can't read this file.");
+                        return;
+                    }
 
                     SaveFileDialog saveFileDialog = new SaveFileDialog();
 
@@ -153,6 +161,14 @@ namespace BrightErrorsLed
                         return;
                     }
 
+                    saveFile = saveFileDialog.FileName;
+
+                    if (file == saveFile)
+                    {
+                        MessageBox.Show(@"Source and target video can't be the same ones");
+                        return;
+                    }
+
                     char[] codecChars = null;
                     if (codec != null && codec.Length == 4)
                     {
@@ -166,14 +182,6 @@ namespace BrightErrorsLed
                     else
                     {
                         videoWriter = new VideoWriter(saveFileDialog.FileName, VideoWriter.Fourcc('D', 'I', 'V', 'X'), Convert.ToInt32(openedVideo.GetCaptureProperty(CapProp.Fps)), new Size(resolution.Width, resolution.Height), true);
-                    }
-
-                    saveFile = saveFileDialog.FileName;
-
-                    if (file == saveFile)
-                    {
-                        MessageBox.Show(@"Source and target video can't be the same ones");
-                        return;
                     }
                 }
 

@@ -71,8 +71,13 @@ namespace BrightErrorsLed.Tests
         [Fact]
         public void ShowLinesFillsTheLineListsOnPaint()
         {
+            Open(200);
+            SetClusters("32"); // a finer grid first: none of its lines may stay in the lists
+            Find<Button>("ShowLinesBtn").PerformClick();
+            Pump(() => Find<ComboBox>("HorizontalLinesBox").Items.Count == (screen.Height / 32 - 1) * (screen.Width / 32));
+
             ShowGrid();
-            Assert.Equal((screen.Height / 64 - 1) * (screen.Width / 64), Find<ComboBox>("HorizontalLinesBox").Items.Count);
+            Pump(() => Find<ComboBox>("HorizontalLinesBox").Items.Count == (screen.Height / 64 - 1) * (screen.Width / 64));
             Assert.Equal((screen.Width / 64 - 1) * (screen.Height / 64), Find<ComboBox>("VericalLinesBox").Items.Count);
         }
 

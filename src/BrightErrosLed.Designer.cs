@@ -15,8 +15,8 @@ namespace BrightErrorsLed
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.PictureBox MainScreen;
         private System.Windows.Forms.TrackBar BrightnessIntensity;
-        private System.Windows.Forms.Label BrighValue;
-        private System.Windows.Forms.Label Brigh;
+        private System.Windows.Forms.Label BrightnessValue;
+        private System.Windows.Forms.Label BrightnessLabel;
         private System.Windows.Forms.Button FullScreenBtn;
         private System.Windows.Forms.TextBox WidthText;
         private System.Windows.Forms.TextBox HeightText;
@@ -24,7 +24,7 @@ namespace BrightErrorsLed
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Button OkBtn;
         private System.Windows.Forms.ComboBox HorizontalLinesBox;
-        private System.Windows.Forms.ComboBox VericalLinesBox;
+        private System.Windows.Forms.ComboBox VerticalLinesBox;
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.Label label4;
         public System.Windows.Forms.Button VideoBtn;
@@ -44,7 +44,7 @@ namespace BrightErrorsLed
         private System.Windows.Forms.Button DefaultColorBtn;
         private System.Windows.Forms.Button StopBtn;
         private System.Windows.Forms.ComboBox CodecBox;
-        private System.Windows.Forms.ComboBox IterBox;
+        private System.Windows.Forms.ComboBox InterpolationBox;
 
         //Required by the Windows Form Designer
         protected override void Dispose(bool disposing)
@@ -62,8 +62,8 @@ namespace BrightErrorsLed
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BrightErrosLed));
             this.MainScreen = new System.Windows.Forms.PictureBox();
             this.BrightnessIntensity = new System.Windows.Forms.TrackBar();
-            this.BrighValue = new System.Windows.Forms.Label();
-            this.Brigh = new System.Windows.Forms.Label();
+            this.BrightnessValue = new System.Windows.Forms.Label();
+            this.BrightnessLabel = new System.Windows.Forms.Label();
             this.FullScreenBtn = new System.Windows.Forms.Button();
             this.WidthText = new System.Windows.Forms.TextBox();
             this.HeightText = new System.Windows.Forms.TextBox();
@@ -71,7 +71,7 @@ namespace BrightErrorsLed
             this.label2 = new System.Windows.Forms.Label();
             this.OkBtn = new System.Windows.Forms.Button();
             this.HorizontalLinesBox = new System.Windows.Forms.ComboBox();
-            this.VericalLinesBox = new System.Windows.Forms.ComboBox();
+            this.VerticalLinesBox = new System.Windows.Forms.ComboBox();
             this.label3 = new System.Windows.Forms.Label();
             this.label4 = new System.Windows.Forms.Label();
             this.VideoBtn = new System.Windows.Forms.Button();
@@ -91,7 +91,7 @@ namespace BrightErrorsLed
             this.BtnPlayVid = new System.Windows.Forms.Button();
             this.StopBtn = new System.Windows.Forms.Button();
             this.CodecBox = new System.Windows.Forms.ComboBox();
-            this.IterBox = new System.Windows.Forms.ComboBox();
+            this.InterpolationBox = new System.Windows.Forms.ComboBox();
             ((System.ComponentModel.ISupportInitialize)this.MainScreen).BeginInit();
             ((System.ComponentModel.ISupportInitialize)this.BrightnessIntensity).BeginInit();
             this.panel1.SuspendLayout();
@@ -121,23 +121,23 @@ namespace BrightErrorsLed
             this.BrightnessIntensity.TabIndex = 2;
             this.BrightnessIntensity.Scroll += new System.EventHandler(this.BrightnessIntensity_Scroll);
             // 
-            // BrighValue
+            // BrightnessValue
             // 
-            this.BrighValue.AutoSize = true;
-            this.BrighValue.Location = new System.Drawing.Point(554, 500);
-            this.BrighValue.Name = "BrighValue";
-            this.BrighValue.Size = new System.Drawing.Size(13, 13);
-            this.BrighValue.TabIndex = 3;
-            this.BrighValue.Text = "0";
+            this.BrightnessValue.AutoSize = true;
+            this.BrightnessValue.Location = new System.Drawing.Point(554, 500);
+            this.BrightnessValue.Name = "BrightnessValue";
+            this.BrightnessValue.Size = new System.Drawing.Size(13, 13);
+            this.BrightnessValue.TabIndex = 3;
+            this.BrightnessValue.Text = "0";
             // 
-            // Brigh
+            // BrightnessLabel
             // 
-            this.Brigh.AutoSize = true;
-            this.Brigh.Location = new System.Drawing.Point(489, 500);
-            this.Brigh.Name = "Brigh";
-            this.Brigh.Size = new System.Drawing.Size(59, 13);
-            this.Brigh.TabIndex = 4;
-            this.Brigh.Text = "Brightness:";
+            this.BrightnessLabel.AutoSize = true;
+            this.BrightnessLabel.Location = new System.Drawing.Point(489, 500);
+            this.BrightnessLabel.Name = "BrightnessLabel";
+            this.BrightnessLabel.Size = new System.Drawing.Size(59, 13);
+            this.BrightnessLabel.TabIndex = 4;
+            this.BrightnessLabel.Text = "Brightness:";
             // 
             // FullScreenBtn
             // 
@@ -200,14 +200,14 @@ namespace BrightErrorsLed
             this.HorizontalLinesBox.TabIndex = 11;
             this.HorizontalLinesBox.SelectedIndexChanged += new System.EventHandler(this.HorizontalLinesBox_SelectedIndexChanged);
             // 
-            // VericalLinesBox
+            // VerticalLinesBox
             // 
-            this.VericalLinesBox.FormattingEnabled = true;
-            this.VericalLinesBox.Location = new System.Drawing.Point(762, 169);
-            this.VericalLinesBox.Name = "VericalLinesBox";
-            this.VericalLinesBox.Size = new System.Drawing.Size(145, 21);
-            this.VericalLinesBox.TabIndex = 12;
-            this.VericalLinesBox.SelectedIndexChanged += new System.EventHandler(this.VericalLinesBox_SelectedIndexChanged);
+            this.VerticalLinesBox.FormattingEnabled = true;
+            this.VerticalLinesBox.Location = new System.Drawing.Point(762, 169);
+            this.VerticalLinesBox.Name = "VerticalLinesBox";
+            this.VerticalLinesBox.Size = new System.Drawing.Size(145, 21);
+            this.VerticalLinesBox.TabIndex = 12;
+            this.VerticalLinesBox.SelectedIndexChanged += new System.EventHandler(this.VerticalLinesBox_SelectedIndexChanged);
             // 
             // label3
             // 
@@ -409,18 +409,18 @@ namespace BrightErrorsLed
             this.CodecBox.Size = new System.Drawing.Size(75, 21);
             this.CodecBox.TabIndex = 28;
             // 
-            // IterBox
+            // InterpolationBox
             // 
-            this.IterBox.FormattingEnabled = true;
-            this.IterBox.Items.AddRange(new object[] {
+            this.InterpolationBox.FormattingEnabled = true;
+            this.InterpolationBox.Items.AddRange(new object[] {
             "Area",
             "Cubic",
             "Linear",
             "Nearest"});
-            this.IterBox.Location = new System.Drawing.Point(657, 593);
-            this.IterBox.Name = "IterBox";
-            this.IterBox.Size = new System.Drawing.Size(75, 21);
-            this.IterBox.TabIndex = 29;
+            this.InterpolationBox.Location = new System.Drawing.Point(657, 593);
+            this.InterpolationBox.Name = "InterpolationBox";
+            this.InterpolationBox.Size = new System.Drawing.Size(75, 21);
+            this.InterpolationBox.TabIndex = 29;
             // 
             // BrightErrosLed
             // 
@@ -429,7 +429,7 @@ namespace BrightErrorsLed
             this.AutoSize = true;
             this.BackColor = System.Drawing.SystemColors.Control;
             this.ClientSize = new System.Drawing.Size(919, 628);
-            this.Controls.Add(this.IterBox);
+            this.Controls.Add(this.InterpolationBox);
             this.Controls.Add(this.CodecBox);
             this.Controls.Add(this.StopBtn);
             this.Controls.Add(this.BtnPlayVid);
@@ -446,7 +446,7 @@ namespace BrightErrorsLed
             this.Controls.Add(this.VideoBtn);
             this.Controls.Add(this.label4);
             this.Controls.Add(this.label3);
-            this.Controls.Add(this.VericalLinesBox);
+            this.Controls.Add(this.VerticalLinesBox);
             this.Controls.Add(this.HorizontalLinesBox);
             this.Controls.Add(this.OkBtn);
             this.Controls.Add(this.label2);
@@ -454,8 +454,8 @@ namespace BrightErrorsLed
             this.Controls.Add(this.HeightText);
             this.Controls.Add(this.WidthText);
             this.Controls.Add(this.FullScreenBtn);
-            this.Controls.Add(this.Brigh);
-            this.Controls.Add(this.BrighValue);
+            this.Controls.Add(this.BrightnessLabel);
+            this.Controls.Add(this.BrightnessValue);
             this.Controls.Add(this.BrightnessIntensity);
             this.Controls.Add(this.MainScreen);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));

@@ -29,13 +29,13 @@ namespace BrightErrorsLed
         private int countEnd;
         private int n;
         private int HorizontalLinesCount;
-        private int VercitalLinesCount;
+        private int VerticalLinesCount;
         private Rectangle resolution = Screen.PrimaryScreen.Bounds;
         private MyLine?[] HorizontalLines = new MyLine?[Screen.PrimaryScreen.Bounds.Height * Screen.PrimaryScreen.Bounds.Width];
         private MyLine?[] VerticalLines = new MyLine?[Screen.PrimaryScreen.Bounds.Width * Screen.PrimaryScreen.Bounds.Height];
         private Pen MyPen = new Pen(Color.FromArgb(90, 20, 20, 10), 2);
         private Image<Hls, byte> HlsBitmap = new Image<Hls, byte>(new Size());
-        private string image;
+        private string imageFile;
 
         public static bool changedFlag { get; set; }
         public static int LightnessIntensity { get; set; }
@@ -63,13 +63,13 @@ namespace BrightErrorsLed
                 OP.Filter = "JPeg Image|*.jpg|Bitmap Image|*.bmp|Gif Image|*.gif|Png Image|*.png";
                 OP.Title = "Open an Image File";
                 OP.ShowDialog();
-                image = OP.FileName;
+                imageFile = OP.FileName;
                 
-                if (image != "")
+                if (imageFile != "")
                 {
-                    Bitmap bmpImage = new Bitmap(image);
-                    MyNewBitmap = new Image<Bgr, byte>(Controller._resize(bmpImage, resolution.Width, resolution.Height));
-                    MyOriginalBitmap = new Image<Bgr, byte>(Controller._resize(bmpImage, resolution.Width, resolution.Height));
+                    Bitmap bmpImage = new Bitmap(imageFile);
+                    MyNewBitmap = new Image<Bgr, byte>(Controller.Resize(bmpImage, resolution.Width, resolution.Height));
+                    MyOriginalBitmap = new Image<Bgr, byte>(Controller.Resize(bmpImage, resolution.Width, resolution.Height));
                     MainScreen.Image = MyNewBitmap.Bitmap;
                     BrightnessIntensity.Enabled = true;
                     VideoBtn.Enabled = true;
@@ -113,21 +113,21 @@ namespace BrightErrorsLed
                     }
                 });
                 
-                var Iter = Emgu.CV.CvEnum.Inter.Nearest;
+                var interpolation = Inter.Nearest;
 
-                if (IterBox.SelectedItem != null)
+                if (InterpolationBox.SelectedItem != null)
                 {
-                    if ((string)IterBox.SelectedItem == "Cubic")
-                        Iter = Emgu.CV.CvEnum.Inter.Cubic;
-                    else if ((string)IterBox.SelectedItem == "Area")
-                        Iter = Emgu.CV.CvEnum.Inter.Area;
-                    else if ((string)IterBox.SelectedItem == "Linear")
-                        Iter = Emgu.CV.CvEnum.Inter.Linear;
-                    else if ((string)IterBox.SelectedItem == "Nearest")
-                        Iter = Emgu.CV.CvEnum.Inter.Nearest;
+                    if ((string)InterpolationBox.SelectedItem == "Cubic")
+                        interpolation = Inter.Cubic;
+                    else if ((string)InterpolationBox.SelectedItem == "Area")
+                        interpolation = Inter.Area;
+                    else if ((string)InterpolationBox.SelectedItem == "Linear")
+                        interpolation = Inter.Linear;
+                    else if ((string)InterpolationBox.SelectedItem == "Nearest")
+                        interpolation = Inter.Nearest;
                 }                   
 
-                await Controller.UpChangesToVideoFile(progress, Iter, (string)CodecBox.SelectedItem, changedFlag);
+                await Controller.ApplyChangesToVideoFile(progress, interpolation, (string)CodecBox.SelectedItem, changedFlag);
 
                 panel1.Visible = false;
                 progressBar1.Visible = false;
@@ -139,7 +139,7 @@ namespace BrightErrorsLed
             }
             catch(Exception)
             {
-                MessageBox.Show("Sorry, but last image that has been choosen(" + image.ToString() + ") can't be read, please choose other image.");
+                MessageBox.Show("Sorry, but last image that has been choosen(" + imageFile.ToString() + ") can't be read, please choose other image.");
                 VideoBtn.Enabled = true;
                 SaveChBtn.Enabled = true;
                 OpenBtn.Enabled = true;
@@ -162,9 +162,9 @@ namespace BrightErrorsLed
             });          
         }
 
-        private void VericalLinesBox_SelectedIndexChanged(object sender, EventArgs e)
+        private void VerticalLinesBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            indexVertical = VericalLinesBox.SelectedIndex;
+            indexVertical = VerticalLinesBox.SelectedIndex;
             vertical = true;
             horizontal = false;
         }
@@ -255,7 +255,7 @@ namespace BrightErrorsLed
                 {
                     if (Stop) break;
 
-                    var image = await GetNextRemastredFrameAsync(video);
+                    var image = await GetNextRemasteredFrameAsync(video);
 
                     stopWatch.Stop();
 
@@ -292,7 +292,7 @@ namespace BrightErrorsLed
             MainScreen.Refresh();
         }
 
-        private async Task<Bitmap> GetNextRemastredFrameAsync(Capture video)
+        private async Task<Bitmap> GetNextRemasteredFrameAsync(Capture video)
         {
             var image = await Task.Run(() =>
             {
@@ -327,8 +327,8 @@ namespace BrightErrorsLed
             OpenBtn.Visible = false;
             BrightnessIntensity.Visible = false;
             FullScreenBtn.Visible = false;
-            BrighValue.Visible = false;
-            Brigh.Visible = false;
+            BrightnessValue.Visible = false;
+            BrightnessLabel.Visible = false;
             WidthText.Visible = false;
             HeightText.Visible = false;
             label1.Visible = false;
@@ -337,7 +337,7 @@ namespace BrightErrorsLed
             label4.Visible = false;
             OkBtn.Visible = false;
             HorizontalLinesBox.Visible = false;
-            VericalLinesBox.Visible = false;
+            VerticalLinesBox.Visible = false;
             VideoBtn.Visible = false;
             label6.Visible = false;
             SaveChBtn.Visible = false;
@@ -351,7 +351,7 @@ namespace BrightErrorsLed
             panel1.Visible = false;
             StopBtn.Visible = false;
             CodecBox.Visible = false;
-            IterBox.Visible = false;
+            InterpolationBox.Visible = false;
         }
 
         private void MainScreen_DoubleClick(object sender, EventArgs e)
@@ -373,8 +373,8 @@ namespace BrightErrorsLed
                 OpenBtn.Visible = true;
                 BrightnessIntensity.Visible = true;
                 FullScreenBtn.Visible = true;
-                Brigh.Visible = true;
-                BrighValue.Visible = true;
+                BrightnessLabel.Visible = true;
+                BrightnessValue.Visible = true;
                 WidthText.Visible = true;
                 HeightText.Visible = true;
                 label1.Visible = true;
@@ -383,7 +383,7 @@ namespace BrightErrorsLed
                 label4.Visible = true;
                 OkBtn.Visible = true;
                 HorizontalLinesBox.Visible = true;
-                VericalLinesBox.Visible = true;
+                VerticalLinesBox.Visible = true;
                 VideoBtn.Visible = true;
                 label6.Visible = true;
                 SaveChBtn.Visible = true;
@@ -395,7 +395,7 @@ namespace BrightErrorsLed
                 DefaultColorBtn.Visible = true;
                 BtnPlayVid.Visible = true;
                 CodecBox.Visible = true;
-                IterBox.Visible = true;
+                InterpolationBox.Visible = true;
             }
             else
             {
@@ -407,8 +407,8 @@ namespace BrightErrorsLed
                 OpenBtn.Visible = false;
                 BrightnessIntensity.Visible = false;
                 FullScreenBtn.Visible = false;
-                BrighValue.Visible = false;
-                Brigh.Visible = false;
+                BrightnessValue.Visible = false;
+                BrightnessLabel.Visible = false;
                 WidthText.Visible = false;
                 HeightText.Visible = false;
                 label1.Visible = false;
@@ -417,7 +417,7 @@ namespace BrightErrorsLed
                 label4.Visible = false;
                 OkBtn.Visible = false;
                 HorizontalLinesBox.Visible = false;
-                VericalLinesBox.Visible = false;
+                VerticalLinesBox.Visible = false;
                 VideoBtn.Visible = false;
                 label6.Visible = false;
                 SaveChBtn.Visible = false;
@@ -431,7 +431,7 @@ namespace BrightErrorsLed
                 panel1.Visible = false;
                 StopBtn.Visible = false;
                 CodecBox.Visible = false;
-                IterBox.Visible = false;
+                InterpolationBox.Visible = false;
             }
         }
 
@@ -475,7 +475,7 @@ namespace BrightErrorsLed
             if (horizontal) return;
             if (MainScreen.Image != null && MyHeight>0)
             {
-                int lastVert = VercitalLinesCount;
+                int lastVert = VerticalLinesCount;
                 int lastHor = HorizontalLinesCount;
 
                 n = 0;              
@@ -559,39 +559,39 @@ namespace BrightErrorsLed
                     while (true);
                     endPoint = 0;
                     n++;
-                    VercitalLinesCount = 0;
+                    VerticalLinesCount = 0;
                     int index = 0;
                     for (int j = 0; j < n; j++)
                     {
                         if (VerticalLines[j] == null) break;
                         index++;
                     }
-                    for (int j = 0; j < index; j++) VercitalLinesCount++;
+                    for (int j = 0; j < index; j++) VerticalLinesCount++;
 
-                    if (lastVert != VercitalLinesCount)
+                    if (lastVert != VerticalLinesCount)
                     {
-                        VericalLinesBox.Items.Clear();
+                        VerticalLinesBox.Items.Clear();
 
-                        if (VercitalLinesCount == 0)
+                        if (VerticalLinesCount == 0)
                         {
-                            VericalLinesBox.Items.Clear();
-                            VericalLinesBox.Items.Add("No Line");
+                            VerticalLinesBox.Items.Clear();
+                            VerticalLinesBox.Items.Add("No Line");
                         }
                         else
                         {
-                            for (int j = 1; j <= VercitalLinesCount; j++)
+                            for (int j = 1; j <= VerticalLinesCount; j++)
                             {
-                                VericalLinesBox.Items.Add("Vertical Line number:" + j);
+                                VerticalLinesBox.Items.Add("Vertical Line number:" + j);
                             }
                         }                      
-                        lastVert = VercitalLinesCount;
+                        lastVert = VerticalLinesCount;
                     }
                 }
             }
         }
         private async void BrightnessIntensity_Scroll(object sender, EventArgs e)
         {
-            BrighValue.Text = BrightnessIntensity.Value.ToString();
+            BrightnessValue.Text = BrightnessIntensity.Value.ToString();
             LightnessIntensity = BrightnessIntensity.Value;
 
             if (vertical)

@@ -23,7 +23,7 @@ namespace BrightErrorsLed
         Rectangle resolution = Screen.PrimaryScreen.Bounds;
 
         string saveFile;
-        public Bitmap _resize(Image image, int width, int height)
+        public Bitmap Resize(Image image, int width, int height)
         {
             var bitmap = new Bitmap(width, height);
             if (image.HorizontalResolution > 0 && image.VerticalResolution > 0) // libgdiplus gives 0 where the file has none
@@ -45,9 +45,9 @@ namespace BrightErrorsLed
                 {
                     for (int i = 0; i < body.Length; i++)
                     {
-                        var con = newBmap[body[i].Y, body[i].X];
-                        con.Lightness += lightness;
-                        newBmap[body[i].Y,body[i].X] = con;
+                        var pixel = newBmap[body[i].Y, body[i].X];
+                        pixel.Lightness += lightness;
+                        newBmap[body[i].Y,body[i].X] = pixel;
                     }
                     
                     return currentBmap.Convert<Bgr,byte>().AbsDiff(newBmap.Convert<Bgr, byte>());
@@ -67,9 +67,9 @@ namespace BrightErrorsLed
                         return newBitmap;
                     }
                     
-                    var org2 = newBitmap[changes[i].Value.Y, changes[i].Value.X];
-                    org2.Lightness -= ( org[changes[i].Value.Y,changes[i].Value.X].Lightness - changed[changes[i].Value.Y, changes[i].Value.X].Lightness);
-                    newBitmap[changes[i].Value.Y, changes[i].Value.X] = org2;
+                    var pixel = newBitmap[changes[i].Value.Y, changes[i].Value.X];
+                    pixel.Lightness -= ( org[changes[i].Value.Y,changes[i].Value.X].Lightness - changed[changes[i].Value.Y, changes[i].Value.X].Lightness);
+                    newBitmap[changes[i].Value.Y, changes[i].Value.X] = pixel;
                 }
                 return newBitmap;
             });
@@ -111,7 +111,7 @@ namespace BrightErrorsLed
             return changedPixels;
         }
 
-        public async Task UpChangesToVideoFile(IProgress<int> progress, Inter iter, string codec, bool change = false)
+        public async Task ApplyChangesToVideoFile(IProgress<int> progress, Inter interpolation, string codec, bool change = false)
         {
             Thread thread = new Thread((ThreadStart)(() =>
             {
@@ -190,7 +190,7 @@ namespace BrightErrorsLed
                     return;
                 }
 
-                videoWriter = RemakeVideoAsync(openedVideo, videoWriter, progress, iter);
+                videoWriter = RemakeVideo(openedVideo, videoWriter, progress, interpolation);
 
                 if (!BrightErrosLed.Cancel)
                 {
@@ -214,7 +214,7 @@ namespace BrightErrorsLed
 
         }
 
-        VideoWriter RemakeVideoAsync(Capture Video, VideoWriter VW, IProgress<int> progress, Inter iter)
+        VideoWriter RemakeVideo(Capture Video, VideoWriter VW, IProgress<int> progress, Inter interpolation)
         {
             Remastering = true;
             Cancel = false;
@@ -225,7 +225,7 @@ namespace BrightErrorsLed
             {
                 var img = Video.QueryFrame().ToImage<Bgr, byte>(false);
 
-                img = img.Resize(resolution.Width, resolution.Height, iter);
+                img = img.Resize(resolution.Width, resolution.Height, interpolation);
                 if (LightnessIntensity >= 0)
                 {
                     img = img + difBitmap;

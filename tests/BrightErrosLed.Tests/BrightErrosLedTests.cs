@@ -53,7 +53,7 @@ namespace BrightErrorsLed.Tests
             var bytes = stream.ToArray();
             Array.Clear(bytes, 38, 8); // the BMP names no pixels per metre
 
-            var image = new Image<Bgr, byte>(new Controller()._resize(new Bitmap(new MemoryStream(bytes)), screen.Width, screen.Height));
+            var image = new Image<Bgr, byte>(new Controller().Resize(new Bitmap(new MemoryStream(bytes)), screen.Width, screen.Height));
 
             Assert.Equal(screen.Size, image.Size);
             var pixel = image[screen.Height / 2, screen.Width / 2];
@@ -78,7 +78,7 @@ namespace BrightErrorsLed.Tests
 
             ShowGrid();
             Pump(() => Find<ComboBox>("HorizontalLinesBox").Items.Count == (screen.Height / 64 - 1) * (screen.Width / 64));
-            Assert.Equal((screen.Width / 64 - 1) * (screen.Height / 64), Find<ComboBox>("VericalLinesBox").Items.Count);
+            Assert.Equal((screen.Width / 64 - 1) * (screen.Height / 64), Find<ComboBox>("VerticalLinesBox").Items.Count);
         }
 
         [Fact]
@@ -97,7 +97,7 @@ namespace BrightErrorsLed.Tests
             Find<ComboBox>("HorizontalLinesBox").SelectedIndex = 4; // y = 63 and 64, x = 256 .. 319
 
             Scroll(-120);
-            Assert.Equal("-120", Find<Label>("BrighValue").Text);
+            Assert.Equal("-120", Find<Label>("BrightnessValue").Text);
             Assert.Equal(80, Shown(290, 64));
             Assert.Equal(80, Shown(290, 63));
             Assert.Equal(200, Shown(290, 65));
@@ -132,7 +132,7 @@ namespace BrightErrorsLed.Tests
             var target = Path.Combine(Path.GetTempPath(), "BrightErrosLed-remastered.avi");
             var writer = new VideoWriter(target, VideoWriter.Fourcc('X', 'V', 'I', 'D'), 5, screen.Size, true);
 
-            Invoke(new Controller(), "RemakeVideoAsync", new Capture(Video(60)), writer, new Progress<int>(), Inter.Linear);
+            Invoke(new Controller(), "RemakeVideo", new Capture(Video(60)), writer, new Progress<int>(), Inter.Linear);
             writer.Dispose();
 
             var output = new Capture(target);
@@ -157,13 +157,13 @@ namespace BrightErrorsLed.Tests
 
             BrightErrosLed.LightnessIntensity = 120;
             BrightErrosLed.Diff = Wait(new Controller().SetLineBrightness(120, Grey(128, screen.Width, screen.Height).Bitmap, points));
-            var frame = Wait((Task<Bitmap>)Invoke(form, "GetNextRemastredFrameAsync", video));
+            var frame = Wait((Task<Bitmap>)Invoke(form, "GetNextRemasteredFrameAsync", video));
             Assert.Equal(255, frame.GetPixel(290, 64).G); // 200 + 120 saturates
             Assert.InRange(frame.GetPixel(290, 80).G, 190, 210);
 
             BrightErrosLed.LightnessIntensity = -255;
             BrightErrosLed.Diff = Wait(new Controller().SetLineBrightness(-255, Grey(255, screen.Width, screen.Height).Bitmap, points));
-            frame = Wait((Task<Bitmap>)Invoke(form, "GetNextRemastredFrameAsync", video));
+            frame = Wait((Task<Bitmap>)Invoke(form, "GetNextRemasteredFrameAsync", video));
             Assert.Equal(0, frame.GetPixel(290, 64).G); // 200 - 255 saturates
         }
 
@@ -187,7 +187,7 @@ namespace BrightErrorsLed.Tests
             Open(200);
             SetClusters("64");
             Find<Button>("ShowLinesBtn").PerformClick();
-            Pump(() => Find<ComboBox>("HorizontalLinesBox").Items.Count > 0 && Find<ComboBox>("VericalLinesBox").Items.Count > 0);
+            Pump(() => Find<ComboBox>("HorizontalLinesBox").Items.Count > 0 && Find<ComboBox>("VerticalLinesBox").Items.Count > 0);
         }
 
         private Point[] SegmentPoints()

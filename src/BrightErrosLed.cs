@@ -139,7 +139,7 @@ namespace BrightErrorsLed
             }
             catch(Exception)
             {
-                MessageBox.Show("Sorry, but last image that has been choosen(" + imageFile.ToString() + ") can't be read, please choose other image.");
+                MessageBox.Show("Sorry, but last image that has been choosen(" + imageFile + ") can't be read, please choose other image.");
                 VideoBtn.Enabled = true;
                 SaveChBtn.Enabled = true;
                 OpenBtn.Enabled = true;
@@ -184,7 +184,7 @@ namespace BrightErrorsLed
 
             if (SF.FileName != "")
             {
-                FileStream fs = (FileStream)SF.OpenFile();
+                Stream fs = SF.OpenFile();
                 //Save to another File Format by using Switch statement
                 switch (SF.FilterIndex)
                 {
@@ -441,9 +441,9 @@ namespace BrightErrorsLed
             int value;
             bool error = false;
 
-            if (int.TryParse(WidthText.Text.ToString(), out value) && value > 0 && resolution.Width % value == 0)
+            if (int.TryParse(WidthText.Text, out value) && value > 0 && resolution.Width % value == 0)
             {
-                MyWidth = Convert.ToInt32(value);
+                MyWidth = value;
             }
             else
             {
@@ -451,9 +451,9 @@ namespace BrightErrorsLed
                 error = true;
             }
 
-            if (!error && int.TryParse(HeightText.Text.ToString(), out value) && value > 0 && resolution.Height % value == 0)
+            if (!error && int.TryParse(HeightText.Text, out value) && value > 0 && resolution.Height % value == 0)
             {
-                MyHeight = Convert.ToInt32(value);
+                MyHeight = value;
             }
             else if (!error)
             {
@@ -494,7 +494,6 @@ namespace BrightErrorsLed
                         }
                         endPoint = endPoint + countEnd;
                         HorizontalLines[n] = new MyLine(LinePoints);
-                        LinePoints = null;
                         LinePoints = new Point[2 * MyWidth];
                         if (endPoint == resolution.Width - 1) break;
                         n++;
@@ -504,13 +503,11 @@ namespace BrightErrorsLed
                     endPoint = 0;
                     n++;
                     HorizontalLinesCount = 0;
-                    int index = 0;
                     for (int j = 0; j < n; j++)
                     {
                         if (HorizontalLines[j] == null) break;
-                        index++;
+                        HorizontalLinesCount++;
                     }
-                    for (int j = 0; j < index; j++) HorizontalLinesCount++;
 
                     if (lastHor != HorizontalLinesCount)
                     {
@@ -549,7 +546,6 @@ namespace BrightErrorsLed
                         }
                         endPoint = endPoint + countEnd;
                         VerticalLines[n] = new MyLine(LinePoints);
-                        LinePoints = null;
                         LinePoints = new Point[2 * MyHeight];
 
                         if (endPoint == resolution.Height - 1) break;
@@ -560,13 +556,11 @@ namespace BrightErrorsLed
                     endPoint = 0;
                     n++;
                     VerticalLinesCount = 0;
-                    int index = 0;
                     for (int j = 0; j < n; j++)
                     {
                         if (VerticalLines[j] == null) break;
-                        index++;
+                        VerticalLinesCount++;
                     }
-                    for (int j = 0; j < index; j++) VerticalLinesCount++;
 
                     if (lastVert != VerticalLinesCount)
                     {

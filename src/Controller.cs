@@ -113,7 +113,7 @@ namespace BrightErrorsLed
 
         public async Task ApplyChangesToVideoFile(IProgress<int> progress, Inter interpolation, string codec, bool change = false)
         {
-            Thread thread = new Thread((ThreadStart)(() =>
+            Thread thread = new Thread(() =>
             {
 
 
@@ -200,14 +200,13 @@ namespace BrightErrorsLed
                     MessageBox.Show(@"Video is succesfully remastered and saved on disk in directory: " + saveFile);
                 }
 
-            }));
+            });
 
             thread.SetApartmentState(ApartmentState.STA);
             await Task.Run(() =>
             {
                 thread.Start();
                 thread.Join();
-                return;
 
             });
 

@@ -273,21 +273,17 @@ namespace BrightErrorsLed
                     stopWatch.Restart();
                 }
 
-                Stop = false;
-                playVideoFlag = false;
-                BtnPlayVid.Enabled = true;
-                StopBtn.Visible = false;
                 MainScreen.Image = null;
                 BrightnessIntensity.Enabled = false;
             }
             catch
             {
                 MessageBox.Show("Some unexpected exception has been thrown during video play.", "Error", MessageBoxButtons.OK);              
-                Stop = false;
-                playVideoFlag = false;
-                BtnPlayVid.Enabled = true;
-                StopBtn.Visible = false;
             }       
+            Stop = false;
+            playVideoFlag = false;
+            BtnPlayVid.Enabled = true;
+            StopBtn.Visible = false;
             MainScreen.Image = null;
             MainScreen.Refresh();
         }
